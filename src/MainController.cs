@@ -154,6 +154,13 @@ public class MainController : MonoBehaviour {
 
         Instance = this;
 
+        User.Instance.LoadData();
+
+        if (GameConfig.useGA)
+        {
+            GooglePlayGames.PlayGamesPlatform.Activate();
+        }
+
         if (bgPanel)
         {
             bgPanel.transform.parent = transform;

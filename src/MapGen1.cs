@@ -285,7 +285,7 @@ public class MapGen1 : MapGen {
 		Item item = MainController.Instance.GetAvailableItem();
 		if(item)
 		{
-			item.Activate(type, MOVE_TYPE.ROTATE, planet, index);
+			item.Activate(type, MOVE_TYPE.PLANET, planet, index);
 		}
 
 		return item;

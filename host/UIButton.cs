@@ -1,0 +1,7 @@
+// Part of the start's example: a button of the scene, with the message it sends to MainController.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	public string message;
+}

@@ -1,0 +1,5 @@
+public enum MOVE_TYPE {
+	STATIC,
+	MOVE,
+	PLANET
+}

@@ -1,0 +1,3 @@
+public class STATE_DEAD {
+	public const int ASTEROID = 1;
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine (a plain stand-in, not a rebuilt engine).
+namespace UnityEngine
+{
+	public class HideInInspector : System.Attribute
+	{
+	}
+}

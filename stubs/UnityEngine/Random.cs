@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine (a plain stand-in, not a rebuilt engine).
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static System.Random random = new System.Random();
+
+		public static void InitState(int seed)
+		{
+			random = new System.Random(seed);
+		}
+
+		public static float value
+		{
+			get { return (float)random.NextDouble(); }
+		}
+
+		public static int Range(int min, int max)
+		{
+			return max <= min ? min : random.Next(min, max);
+		}
+
+		public static float Range(float min, float max)
+		{
+			return min + value * (max - min);
+		}
+	}
+}
