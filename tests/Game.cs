@@ -13,13 +13,20 @@ public class Game : IDisposable
 
 	public Game(int seed = 1, string prefs = null)
 	{
-		Prefs = prefs ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		Prefs = prefs ?? NewPrefs();
 		PlayerPrefs.path = Prefs;
 		System.Console.SetOut(output);
 		Scene.Build(seed);
 	}
 
 	public string Prefs { get; }
+
+	// A new, empty prefs file, which PlayerPrefs now uses.
+	public static string NewPrefs()
+	{
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		return PlayerPrefs.path;
+	}
 
 	public MainController Mc
 	{
@@ -63,6 +70,15 @@ public class Game : IDisposable
 		for (int i = 0; i < 120 && !Shown("RESULT_MAIN"); i++) printed += Run("wait 0.5");
 		Assert.True(Shown("RESULT_MAIN"), "the run did not end");
 		return printed;
+	}
+
+	// Puts an item of the type where the ship is, as if it had come down onto it.
+	public Item Drop(int type, float dx = 0, float dy = 0)
+	{
+		Item item = Mc.GetAvailableItem();
+		item.Activate(type, MOVE_TYPE.STATIC, 0);
+		item.transform.localPosition = new Vector3(Ship.transform.localPosition.x + dx, Ship.transform.localPosition.y + dy, 0);
+		return item;
 	}
 
 	public void Dispose()
