@@ -1,6 +1,7 @@
 // Plays the host's scene as a user at the terminal would, with its own prefs file, and collects what it prints.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,8 @@ public class Game : IDisposable
 		Prefs = prefs ?? NewPrefs();
 		PlayerPrefs.path = Prefs;
 		System.Console.SetOut(output);
+		// A start is a new process: the game's user singleton begins empty.
+		typeof(User).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scene.Build(seed);
 	}
 
