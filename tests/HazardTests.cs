@@ -87,4 +87,25 @@ public class HazardTests
 			Assert.False(g.Ship.IsDead());
 		}
 	}
+
+	[Fact]
+	public void AWormholeShakesTheShipThroughAndEndsAfterItsTime()
+	{
+		using (Game g = new Game())
+		{
+			g.Start();
+			g.Mc.wormhole.Activate(g.Ship.transform.localPosition.x);
+			for (int i = 0; i < 150 && !g.Mc.isWormholePassing; i++) g.Run("wait 0.034");
+			Assert.True(g.Mc.isWormholePassing);
+			float distance = g.Mc.distance;
+			float y = g.Ship.transform.localPosition.y;
+			g.Run("wait 0.1");
+			Assert.NotEqual(y, g.Ship.transform.localPosition.y);
+			g.Run("wait 1");
+			Assert.True(g.Mc.distance - distance > 10, "the wormhole did not speed the run");
+			g.Run("wait 2");
+			Assert.False(g.Mc.isWormholePassing);
+			Assert.Equal(Ship.SHIP_Y, g.Ship.transform.localPosition.y);
+		}
+	}
 }
