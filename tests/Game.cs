@@ -66,6 +66,13 @@ public class Game : IDisposable
 		else Run("press OnPlayButton", "wait 0.6");
 	}
 
+	// Starts a run and leaves it at once by the pause menu, for the result screen.
+	public void ToResult()
+	{
+		Start();
+		Run("press OnPauseButton", "press OnMenuButton");
+	}
+
 	// Lets the run go on until the result screen shows; returns what was printed.
 	public string PlayToResult()
 	{

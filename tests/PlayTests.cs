@@ -86,8 +86,8 @@ public class PlayTests
 	{
 		using (Game g = new Game())
 		{
-			g.Start();
-			g.Run("press OnPauseButton", "press OnMenuButton", "back");
+			g.ToResult();
+			g.Run("back");
 			Assert.Contains("EXIT", g.Show());
 			g.Run("press OnExitNoButton");
 			Assert.DoesNotContain("EXIT", g.Show());

@@ -4,18 +4,12 @@ using Xunit;
 
 public class ServiceTests
 {
-	static void ToResult(Game g)
-	{
-		g.Start();
-		g.Run("press OnPauseButton", "press OnMenuButton");
-	}
-
 	[Fact]
 	public void SignInShowsAndHidesTheGameButtons()
 	{
 		using (Game g = new Game())
 		{
-			ToResult(g);
+			g.ToResult();
 			Assert.DoesNotContain("leaderButton", g.Show());
 			Assert.Contains("signed in", g.Run("press OnGoogleLoginButton"));
 			Assert.Contains("achButton", g.Show());
@@ -33,7 +27,7 @@ public class ServiceTests
 		PlayerPrefs.SetString("icon.ico.1", Util.xs("{\"star_count\":299}"));
 		using (Game g = new Game(1, PlayerPrefs.path))
 		{
-			ToResult(g);
+			g.ToResult();
 			g.Run("press OnGoogleLoginButton", "press OnPlayButton", "wait 0.6");
 			g.Mc.distance = 150;
 			g.Mc.AddEnergy(1);
@@ -72,7 +66,7 @@ public class ServiceTests
 		PlayerPrefs.SetInt("PLAY_COUNT", 5);
 		using (Game g = new Game(1, PlayerPrefs.path))
 		{
-			ToResult(g);
+			g.ToResult();
 			Assert.Contains("[billing] ts_item_no_ads: not paid", g.Run("press OnRemoveAds"));
 			Assert.Contains("noAdsButton", g.Show());
 			BillingClient.Answer = sku => true;
@@ -95,7 +89,7 @@ public class ServiceTests
 	{
 		using (Game g = new Game())
 		{
-			ToResult(g);
+			g.ToResult();
 			string opened = g.Run("press OnIAG", "press OnCrevice", "press OnFbButton");
 			Assert.Contains("[open] http://developer.example", opened);
 			Assert.Contains("[event] url http://developer.example", opened);
@@ -111,7 +105,7 @@ public class ServiceTests
 		PlayerPrefs.SetInt("PLAY_COUNT", 5);
 		using (Game g = new Game(1, PlayerPrefs.path))
 		{
-			ToResult(g);
+			g.ToResult();
 			string quit = g.Run("back", "press OnExitYesButton");
 			Assert.Contains("[ads] banner destroyed", quit);
 			Assert.Contains("[billing] released", quit);

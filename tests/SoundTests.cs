@@ -2,12 +2,6 @@ using Xunit;
 
 public class SoundTests
 {
-	static void ToResult(Game g)
-	{
-		g.Start();
-		g.Run("press OnPauseButton", "press OnMenuButton");
-	}
-
 	[Fact]
 	public void PickupsAndCrashesSoundAndVibrateOnlyWhileOn()
 	{
@@ -37,7 +31,7 @@ public class SoundTests
 		using (Game g = new Game())
 		{
 			prefs = g.Prefs;
-			ToResult(g);
+			g.ToResult();
 			g.Run("press OnOptionButton");
 			Assert.Contains("vibrate_on [vibrate_on]", g.Show());
 			Assert.Contains("sound_on [sound_on]", g.Show());
@@ -49,7 +43,7 @@ public class SoundTests
 		}
 		using (Game g = new Game(1, prefs))
 		{
-			ToResult(g);
+			g.ToResult();
 			g.Run("press OnOptionButton");
 			Assert.Contains("vibrate_on [vibrate_off]", g.Show());
 			Assert.Contains("sound_on [sound_off]", g.Show());
@@ -64,7 +58,7 @@ public class SoundTests
 	{
 		using (Game g = new Game())
 		{
-			ToResult(g);
+			g.ToResult();
 			g.Run("press OnOptionButton", "press OnCreditButton");
 			Assert.Contains("CREDIT", g.Show());
 			Assert.DoesNotContain("OPTION", g.Show());
@@ -79,7 +73,7 @@ public class SoundTests
 	{
 		using (Game g = new Game())
 		{
-			ToResult(g);
+			g.ToResult();
 			g.Run("press OnOptionButton", "press OnOptionBackButton");
 			Assert.Contains("RESULT_MAIN", g.Show());
 			Assert.DoesNotContain("OPTION", g.Show());
