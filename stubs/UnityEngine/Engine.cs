@@ -49,7 +49,7 @@ namespace UnityEngine
 		{
 			if (!awake || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToList()) Wake(c);
-			foreach (Transform child in go.transform) if (child.gameObject.activeInHierarchy) WakeTree(child.gameObject);
+			foreach (Transform child in go.transform) WakeTree(child.gameObject);
 		}
 
 		internal static void Wake(Component c)

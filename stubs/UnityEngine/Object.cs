@@ -50,7 +50,6 @@ namespace UnityEngine
 			if (o is GameObject go)
 			{
 				go.transform.parent = null;
-				Engine.roots.Remove(go);
 				foreach (Transform child in go.transform) Destroy(child.gameObject);
 				foreach (Component c in go.components) c.destroyed = true;
 			}
