@@ -350,7 +350,7 @@ public class MapGen1 : MapGen {
 		{
 			count = 8;
 		}
-		else if(scale >= 0.7)
+		else if(scale >= 0.7f)
 		{
 			count = 7;
 		}

@@ -28,6 +28,23 @@ public class MapTests
 	}
 
 	[Fact]
+	public void APlanetOfSevenTenthsCarriesSevenItems()
+	{
+		using (Game g = new Game(2))
+		{
+			g.Start();
+			Planet planet = null;
+			for (int i = 0; i < 200 && planet == null; i++)
+			{
+				g.Run("wait 0.05");
+				planet = g.Mc.planets.FirstOrDefault(p => p.gameObject.activeSelf && p.scale == 0.7f && p.transform.localPosition.y > MainController.TOP - 1);
+			}
+			Assert.NotNull(planet);
+			Assert.Equal(7, g.Mc.items.Count(i => i.gameObject.activeSelf && System.Math.Abs(Vector3.Distance(planet.transform.localPosition, i.transform.localPosition) - planet.radius - 1) < 0.01f));
+		}
+	}
+
+	[Fact]
 	public void TheSecondGeneratorPlacesAShippedMapInItsLanesThenHandsBack()
 	{
 		using (Game g = new Game())
