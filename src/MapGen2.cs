@@ -232,7 +232,7 @@ public class MapGen2 : MapGen
 
 		if(data.Length > 0)
 		{
-			return float.Parse(data);
+			return float.Parse(data, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		return 0;

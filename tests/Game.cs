@@ -1,5 +1,6 @@
 // Plays the host's scene as a user at the terminal would, with its own prefs file, and collects what it prints.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -11,6 +12,7 @@ public class Game : IDisposable
 {
 	readonly TextWriter console = System.Console.Out;
 	readonly StringWriter output = new StringWriter();
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
 	public Game(int seed = 1, string prefs = null)
 	{
@@ -94,5 +96,6 @@ public class Game : IDisposable
 	public void Dispose()
 	{
 		System.Console.SetOut(console);
+		CultureInfo.CurrentCulture = culture;
 	}
 }

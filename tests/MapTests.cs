@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,8 @@ public class MapTests
 	{
 		using (Game g = new Game())
 		{
+			// A locale that writes a comma for the decimal point reads the maps' timings alike.
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			g.Start();
 			g.Ship.changeRemainTime = 60;
 			g.Mc.distance = 81;
