@@ -676,7 +676,6 @@ public class MainController : MonoBehaviour {
             if (prevRank != nowRank && nowRank > 0)
             {
                 Social.ReportProgress(GameConfig.ACH_RANKS[nowRank], 100, delegate(bool success) { });
-                Util.LogEvent(string.Format("rankup {0}", nowRank));
             }
         }
 
