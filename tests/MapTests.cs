@@ -16,7 +16,7 @@ public class MapTests
 			Item[] items = g.Mc.items.Where(i => i.gameObject.activeSelf).ToArray();
 			Assert.NotEmpty(planets);
 			Assert.NotEmpty(items);
-			Planet[] around = items.Select(i => planets.Single(p => System.Math.Abs(Vector3.Distance(p.transform.localPosition, i.transform.localPosition) - p.radius - 1) < 0.01f)).ToArray();
+			Planet[] around = items.Select(i => planets.Single(p => Circles(i, p))).ToArray();
 			Vector3[] offsets = items.Select((item, i) => item.transform.localPosition - around[i].transform.localPosition).ToArray();
 			g.Run("wait 0.5");
 			for (int i = 0; i < items.Length; i++)
@@ -26,6 +26,12 @@ public class MapTests
 				Assert.True(Vector3.Distance(offset, offsets[i]) > 0.05f, "the item did not circle");
 			}
 		}
+	}
+
+	// An item that circles a planet keeps one unit off its surface.
+	static bool Circles(Item item, Planet planet)
+	{
+		return System.Math.Abs(Vector3.Distance(planet.transform.localPosition, item.transform.localPosition) - planet.radius - 1) < 0.01f;
 	}
 
 	[Fact]
@@ -41,7 +47,7 @@ public class MapTests
 				planet = g.Mc.planets.FirstOrDefault(p => p.gameObject.activeSelf && p.scale == 0.7f && p.transform.localPosition.y > MainController.TOP - 1);
 			}
 			Assert.NotNull(planet);
-			Assert.Equal(7, g.Mc.items.Count(i => i.gameObject.activeSelf && System.Math.Abs(Vector3.Distance(planet.transform.localPosition, i.transform.localPosition) - planet.radius - 1) < 0.01f));
+			Assert.Equal(7, g.Mc.items.Count(i => i.gameObject.activeSelf && Circles(i, planet)));
 		}
 	}
 
