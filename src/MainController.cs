@@ -473,7 +473,7 @@ public class MainController : MonoBehaviour {
             }
 
             int max_dist = User.Instance.GetMaxDistance();
-            if (max_dist >= PLANET_COUNT)
+            if (max_dist >= 10)
             {
                 float remain = max_dist - distance;
                 float max_mark = ship.gameObject.transform.localPosition.y + remain;
@@ -668,7 +668,7 @@ public class MainController : MonoBehaviour {
             DistAchievement(300, "ACHIEVEMENT_ID_DIST_300");
             DistAchievement(100, "ACHIEVEMENT_ID_DIST_100");
 
-            if (playCount >= WASTE_COUNT)
+            if (playCount >= 20)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_PLAY_COUNT", 100, delegate(bool success) { });
             }
@@ -849,7 +849,7 @@ public class MainController : MonoBehaviour {
         blackhole.gameObject.SetActive(false);
         wormhole.gameObject.SetActive(false);
 
-        for (int i = 0; i < WASTE_COUNT; i++)
+        for (int i = 0; i < 20; i++)
         {
             GameObject go = Instantiate(beamInst) as GameObject;
 
