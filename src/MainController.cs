@@ -1126,7 +1126,7 @@ public class MainController : MonoBehaviour {
 
     public void SetShield(bool enabled)
     {
-        ship.SetShield(enabled ? 1 : 0);
+        ship.SetShield(enabled ? Ship.SHIELD_ON : Ship.SHIELD_OFF);
     }
 
     public void SetMagnet(bool enabled)

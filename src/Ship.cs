@@ -45,7 +45,7 @@ public class Ship : MonoBehaviour {
 	public const int SHIELD_DISAPPEAR = 2;
 
 
-	public int shieldState = 0;
+	public int shieldState = SHIELD_OFF;
 	public float shieldRemainTime; //6sec
 
 
@@ -105,7 +105,7 @@ public class Ship : MonoBehaviour {
 		{
 			ChangeShip(1);
 
-			changeRemainTime = 4;
+			changeRemainTime = MainController.SHIP_CHANGE_DURATION;
 		}
 		else
 		{
@@ -174,7 +174,7 @@ public class Ship : MonoBehaviour {
 		
 		angle = 0;	
 		
-		shieldState = 0;
+		shieldState = SHIELD_OFF;
 		shieldRemainTime = -1;
 		changeRemainTime = -1;
 
@@ -225,9 +225,9 @@ public class Ship : MonoBehaviour {
 		{
 			float ship_speedY_seed = MainController.Instance.worldSpeed;
 
-			if(ship_speedY_seed > 3)
+			if(ship_speedY_seed > MainController.MAX_CONTROL_SPEED)
 			{
-				ship_speedY_seed = 3;
+				ship_speedY_seed = MainController.MAX_CONTROL_SPEED;
 			}
 
 			if(MainController.Instance.isWormholePassing)
@@ -403,11 +403,11 @@ public class Ship : MonoBehaviour {
 		{
 			fxAnim.gameObject.SetActive(true);
 			fxAnim.PlayFrom("ShieldEffect", 0);
-			shieldRemainTime = 6;
+			shieldRemainTime = MainController.SHIELD_DURATION;
 		}
 		else //SHIELD_DISAPPEAR
 		{
-			shieldRemainTime = 2;
+			shieldRemainTime = MainController.SHIELD_DURATION2;
 		}
 
 	}
