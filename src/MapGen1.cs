@@ -181,7 +181,7 @@ public class MapGen1 : MapGen {
 					Debug.Log("No available item");
 				}
 
-				if(item && item.GetType() == 4)
+				if(item && item.GetType() == Item.PLANET_SMALL)
 				{
 					isExistDifferentType = true;
 				}
@@ -379,17 +379,17 @@ public class MapGen1 : MapGen {
 	{
 		if(MainController.Instance.IsMagnetMode())
 		{
-			return 0;
+			return Item.ENERGY;
 		}
 
 		if((itemGenCount + 1) % 16 == 0 && !MainController.Instance.IsNewShip())
 		{
-			return 3;
+			return Item.SHIP;
 		}
 
 		if((itemGenCount + 1) % 12 == 0)
 		{
-			return 1;
+			return Item.MAGNET;
 		}
 
 		if(MainController.Instance.distance >= MIN_DISTANCE_PLANET_SMALL)
@@ -398,12 +398,12 @@ public class MapGen1 : MapGen {
 			{
 				if(Random.value < smallPlanetRatio)
 				{
-					return 4;
+					return Item.PLANET_SMALL;
 				}
 			}
 		}
 
-		return 0;
+		return Item.ENERGY;
 	}
 
 

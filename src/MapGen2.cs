@@ -181,7 +181,7 @@ public class MapGen2 : MapGen
 			Item item = MainController.Instance.GetAvailableItem();
 			if(item)
 			{
-				item.Activate(0, MOVE_TYPE.STATIC,x);
+				item.Activate(Item.ENERGY, MOVE_TYPE.STATIC,x);
 			}
 			else
 			{
@@ -195,7 +195,7 @@ public class MapGen2 : MapGen
 			Item item = MainController.Instance.GetAvailableItem();
 			if(item)
 			{
-				item.Activate(1, MOVE_TYPE.STATIC,x);
+				item.Activate(Item.MAGNET, MOVE_TYPE.STATIC,x);
 			}
 			else
 			{
