@@ -179,7 +179,7 @@ public class Item : MonoBehaviour {
 
 				MoveRotate();
 			} else if(moveType == MOVE_TYPE.STATIC) {
-				if((float) transform.position.y < MainController.BOTTOM - 1) {
+				if(transform.position.y < MainController.BOTTOM - 1) {
 					Deactivate();
 					return;
 				}

@@ -206,10 +206,10 @@ public class MapGen2 : MapGen
 			
 		case 't':
 		{
-			Waste item = MainController.Instance.GetAvailableWaste();
-			if(item)
+			Waste waste = MainController.Instance.GetAvailableWaste();
+			if(waste)
 			{
-				item.Activate(-1,x);
+				waste.Activate(-1,x);
 			}
 		}
 			break;
